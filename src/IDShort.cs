@@ -2,7 +2,7 @@ using System;
 
 namespace Shared
 {
-	// Typesafe wrapper around a short. Cannot subclassed.
+	// Typesafe wrapper around a short. Cannot be subclassed.
 	public struct IDShort<T> : IEquatable<IDShort<T>>, IComparable<IDShort<T>>
 	{
 		/// <summary>
